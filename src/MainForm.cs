@@ -13,6 +13,11 @@ namespace ShiShiBianPai
         /// </summary>
         public static bool bSoftActive = false;
 
+        /// <summary>
+        /// 重新填充年级列表时不响应中间的选中变化
+        /// </summary>
+        private bool bRefreshing = false;
+
         public MainForm()
         {
             InitializeComponent();
@@ -30,8 +35,10 @@ namespace ShiShiBianPai
         private void refreshNianJi()
         {
             string nianji = selectedNianJi;
+            bRefreshing = true;
             BianPaiUtils.fillTreeView(tvGU, null);
             if (nianji != null) tvGU.SelectedNode = tvGU.Nodes[nianji];
+            bRefreshing = false;
             cbPrintNianJi.Items.Clear();
             cbPrintNianJi.Items.AddRange(BianPaiUtils.getBianPaiNianJi().ToArray());
             if (cbPrintNianJi.Items.Count > 0) cbPrintNianJi.SelectedIndex = 0;
@@ -54,10 +61,9 @@ namespace ShiShiBianPai
                 string room = cb.Text;
                 cb.Items.Clear();
                 cb.Items.AddRange(rooms.ToArray());
+                // 选中考室时列出其座位
                 cb.SelectedIndex = Math.Max(rooms.IndexOf(room), rooms.Count > 0 ? 0 : -1);
             }
-            fillSeats(cbShiShi1, lbZuoWei1);
-            fillSeats(cbShiShi2, lbZuoWei2);
         }
 
         /// <summary>
@@ -65,7 +71,6 @@ namespace ShiShiBianPai
         /// </summary>
         private void fillSeats(ComboBox cb, ListBox lb)
         {
-            int selected = lb.SelectedIndex;
             lb.Items.Clear();
             if (cb.SelectedIndex < 0) return;
             int zuoweishu = BianPaiUtils.getZuoWeiShu(cb.Text);
@@ -73,12 +78,11 @@ namespace ShiShiBianPai
             {
                 lb.Items.Add(string.Format("{0}号  {1}", i, BianPaiUtils.getStudentInfo(cb.Text, i.ToString())));
             }
-            if (selected < lb.Items.Count) lb.SelectedIndex = selected;
         }
 
         private void tvGU_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            showNianJi();
+            if (!bRefreshing) showNianJi();
         }
 
         private void cbShiShi1_SelectedIndexChanged(object sender, EventArgs e)
