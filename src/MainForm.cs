@@ -139,44 +139,29 @@ namespace ShiShiBianPai
             dayin.dataFont = new Font("宋体", 10);
             PrintDocument doc = new PrintDocument();
             doc.BeginPrint += (s, a) => dayin.bGenModal = true;
-            switch (cbPrintType.SelectedIndex)
-            {
-                case 0:
-                    dayin.getBianPaiBanData(nianji);
-                    dayin.printType = DaYinUtils.PrintType.BanJi;
-                    doc.PrintPage += dayin.printBanJi;
-                    break;
-                case 1:
-                    dayin.getShiShiData(nianji);
-                    dayin.printType = DaYinUtils.PrintType.ShiShi;
-                    doc.PrintPage += dayin.printShiShi;
-                    break;
-                case 2:
-                    dayin.getBiaoQianData(nianji);
-                    dayin.printType = DaYinUtils.PrintType.BiaoQian;
-                    doc.PrintPage += dayin.printBiaoQian;
-                    break;
-                case 3:
-                    dayin.getBiaoQianData(nianji);
-                    doc.PrintPage += dayin.printBiaoQian2;
-                    break;
-                case 4:
-                    dayin.getGaiKuangData(nianji);
-                    dayin.printType = DaYinUtils.PrintType.GaiKuang;
-                    doc.PrintPage += dayin.printGaiKuang;
-                    break;
-                default:
-                    dayin.getKaoChangTieData(nianji);
-                    dayin.printType = DaYinUtils.PrintType.KaoChangTie;
-                    doc.PrintPage += dayin.printKaoChangTie;
-                    break;
-            }
+            doc.PrintPage += preparePrint(dayin, cbPrintType.SelectedIndex, nianji);
             using (PrintPreviewDialog preview = new PrintPreviewDialog())
             {
                 preview.Document = doc;
                 preview.ClientSize = new Size(900, 760);
                 preview.ShowDialog(this);
             }
+        }
+
+        /// <summary>
+        /// 按打印内容（顺序同 cbPrintType）取数并设置版式类型（大座号标签在枚举中没有），返回打印方法
+        /// </summary>
+        internal static PrintPageEventHandler preparePrint(DaYinUtils dayin, int layout, string nianji)
+        {
+            Action<string>[] getData = { dayin.getBianPaiBanData, dayin.getShiShiData, dayin.getBiaoQianData,
+                dayin.getBiaoQianData, dayin.getGaiKuangData, dayin.getKaoChangTieData };
+            DaYinUtils.PrintType[] printTypes = { DaYinUtils.PrintType.BanJi, DaYinUtils.PrintType.ShiShi, DaYinUtils.PrintType.BiaoQian,
+                DaYinUtils.PrintType.None, DaYinUtils.PrintType.GaiKuang, DaYinUtils.PrintType.KaoChangTie };
+            PrintPageEventHandler[] printPage = { dayin.printBanJi, dayin.printShiShi, dayin.printBiaoQian,
+                dayin.printBiaoQian2, dayin.printGaiKuang, dayin.printKaoChangTie };
+            getData[layout](nianji);
+            dayin.printType = printTypes[layout];
+            return printPage[layout];
         }
 
         private void btnExport_Click(object sender, EventArgs e)

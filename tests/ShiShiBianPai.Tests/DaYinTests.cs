@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
@@ -58,11 +57,8 @@ namespace ShiShiBianPai.Tests
         public void Each_layout_prints_its_first_group_and_stops_while_unactivated(int layout, int rows)
         {
             DaYinUtils d = dayin(1);
-            Action<string>[] load = { d.getBianPaiBanData, d.getShiShiData, d.getBiaoQianData, d.getBiaoQianData, d.getGaiKuangData, d.getKaoChangTieData };
-            PrintPageEventHandler[] print = { d.printBanJi, d.printShiShi, d.printBiaoQian, d.printBiaoQian2, d.printGaiKuang, d.printKaoChangTie };
-            load[layout]("高一");
 
-            Assert.False(printPage(print[layout]));
+            Assert.False(printPage(MainForm.preparePrint(d, layout, "高一")));
             Assert.Equal(rows, d.curDataRowIdx);
             Assert.False(MainForm.bSoftActive);
         }
