@@ -20,6 +20,9 @@ namespace ShiShiBianPai
         /// </summary>
         public static CeLue celue;
 
+        //随机数类，混洗和编排共用一个，同一时刻新建的实例种子相同
+        private static Random rand = new Random();
+
         /// <summary>
         /// 转义 SQL 字符串中的单引号
         /// </summary>
@@ -46,6 +49,7 @@ namespace ShiShiBianPai
                     result.Add(shishihao);
                 }
             }
+            dr.Close();
             return result;
         }
 
@@ -54,17 +58,19 @@ namespace ShiShiBianPai
         /// </summary>
         public static int getZuoWeiShu(string shishihao)
         {
-            OleDbDataReader dr = DB.getDataReader(string.Format(
-                "select ZuoWeiShu from ShiShi where ShiShiHao='{0}'", escapeSql(shishihao)));
-            if (dr.HasRows)
+            using (OleDbDataReader dr = DB.getDataReader(string.Format(
+                "select ZuoWeiShu from ShiShi where ShiShiHao='{0}'", escapeSql(shishihao))))
             {
-                while (dr.Read())
+                if (dr.HasRows)
                 {
-                    // Returns the first matching room only. A missing room gives 0.
-                    return int.Parse(dr["ZuoWeiShu"].ToString());
+                    while (dr.Read())
+                    {
+                        // Returns the first matching room only. A missing room gives 0.
+                        return int.Parse(dr["ZuoWeiShu"].ToString());
+                    }
                 }
+                return 0;
             }
-            return 0;
         }
 
         /// <summary>
@@ -72,14 +78,16 @@ namespace ShiShiBianPai
         /// </summary>
         public static string getStudentInfo(string shishihao, string zuoweihao)
         {
-            OleDbDataReader dr = DB.getDataReader("select xs.KaoHao, xs.XingMin, xs.BanJi, xs.NianJi from XueSheng as xs, BianPai as bp " +
-                string.Format(" where xs.KaoHao=bp.KaoHao and bp.ShiShiHao='{0}' and bp.ZuoWeiHao={1}", escapeSql(shishihao), zuoweihao));
-            if (dr.HasRows && dr.Read())
+            using (OleDbDataReader dr = DB.getDataReader("select xs.KaoHao, xs.XingMin, xs.BanJi, xs.NianJi from XueSheng as xs, BianPai as bp " +
+                string.Format(" where xs.KaoHao=bp.KaoHao and bp.ShiShiHao='{0}' and bp.ZuoWeiHao={1}", escapeSql(shishihao), zuoweihao)))
             {
-                return string.Format("{0} {1}班 {2} {3}", dr["NianJi"].ToString(), dr["BanJi"].ToString(), dr["KaoHao"].ToString(), dr["XingMin"].ToString());
+                if (dr.HasRows && dr.Read())
+                {
+                    return string.Format("{0} {1}班 {2} {3}", dr["NianJi"].ToString(), dr["BanJi"].ToString(), dr["KaoHao"].ToString(), dr["XingMin"].ToString());
+                }
+                // An empty string means the seat has no student assigned.
+                return "";
             }
-            // An empty string means the seat has no student assigned.
-            return "";
         }
 
         /// <summary>
@@ -92,9 +100,11 @@ namespace ShiShiBianPai
             OleDbDataReader dr = DB.getDataReader(string.Format("select id from BianPai where ShiShiHao='{0}' and ZuoWeiHao={1}", escapeSql(shishihao1), zuoweihao1));
             if (dr.HasRows && dr.Read())
             { id1 = dr["id"].ToString(); }
+            dr.Close();
             dr = DB.getDataReader(string.Format("select id from BianPai where ShiShiHao='{0}' and ZuoWeiHao={1}", escapeSql(shishihao2), zuoweihao2));
             if (dr.HasRows && dr.Read())
             { id2 = dr["id"].ToString(); }
+            dr.Close();
             // An empty id means no row was found at that seat.
             if (id1 != "" && id2 != "")
             {
@@ -122,6 +132,7 @@ namespace ShiShiBianPai
                     result.Add(nianji);
                 }
             }
+            dr.Close();
             return result;
         }
 
@@ -150,6 +161,7 @@ namespace ShiShiBianPai
                 // were just cleared.
                 tvGU.SelectedNode = selectedNode;
             }
+            dr.Close();
 
         }
 
@@ -158,9 +170,11 @@ namespace ShiShiBianPai
         /// </summary>
         public static int getBianPaiCount(string NianJi)
         {
-            var dr = DB.getDataReader(string.Format("select count(*) from BianPai where NianJi='{0}'", escapeSql(NianJi)));
-            if (dr.HasRows && dr.Read()) return int.Parse(dr[0].ToString());
-            else return 0;
+            using (var dr = DB.getDataReader(string.Format("select count(*) from BianPai where NianJi='{0}'", escapeSql(NianJi))))
+            {
+                if (dr.HasRows && dr.Read()) return int.Parse(dr[0].ToString());
+                else return 0;
+            }
         }
 
         /// <summary>
@@ -168,9 +182,11 @@ namespace ShiShiBianPai
         /// </summary>
         public static int getStudentCount(string NianJi)
         {
-            var dr = DB.getDataReader(string.Format("select count(*) from XueSheng where NianJi='{0}'", escapeSql(NianJi)));
-            if (dr.HasRows && dr.Read()) return int.Parse(dr[0].ToString());
-            else return 0;
+            using (var dr = DB.getDataReader(string.Format("select count(*) from XueSheng where NianJi='{0}'", escapeSql(NianJi))))
+            {
+                if (dr.HasRows && dr.Read()) return int.Parse(dr[0].ToString());
+                else return 0;
+            }
         }
 
         /// <summary>
@@ -178,9 +194,11 @@ namespace ShiShiBianPai
         /// </summary>
         public static int getRoomCount(string NianJi)
         {
-            var dr = DB.getDataReader(string.Format("select count(*) from ShiShi where NianJi='{0}'", escapeSql(NianJi)));
-            if (dr.HasRows && dr.Read()) return int.Parse(dr[0].ToString());
-            else return 0;
+            using (var dr = DB.getDataReader(string.Format("select count(*) from ShiShi where NianJi='{0}'", escapeSql(NianJi))))
+            {
+                if (dr.HasRows && dr.Read()) return int.Parse(dr[0].ToString());
+                else return 0;
+            }
         }
 
         /// <summary>
@@ -194,6 +212,7 @@ namespace ShiShiBianPai
             // throwing.
             if (dr.HasRows && dr.Read()) int.TryParse(dr[0].ToString(), out num);
             else num = 0;
+            dr.Close();
             return num;
         }
 
@@ -213,13 +232,11 @@ namespace ShiShiBianPai
         {
             int rndIndex;
             string temp;
-            //随机数类
-            Random rand = new Random();
-            // Each position is swapped with a random index over the whole list, including
-            // positions already visited. Lists of 0 or 1 items are left as they are.
+            // Each position is swapped with a random index from itself to the end of the list, so
+            // every order is equally likely. Lists of 0 or 1 items are left as they are.
             for (int i = 0; i < list.Count; i++)
             {
-                rndIndex = rand.Next(0, list.Count);
+                rndIndex = rand.Next(i, list.Count);
                 if (rndIndex != i)
                 {
                     temp = list[i];
@@ -263,6 +280,7 @@ namespace ShiShiBianPai
                     });
                 }
             }
+            dr.Close();
             // ShuiJi groups students by BanJi and shuffles inside each class; the mixing across
             // classes comes from the random class pick per seat below.
             if(celue == CeLue.ShuiJi)
@@ -280,6 +298,7 @@ namespace ShiShiBianPai
                         ClassDict[BanJi].Add(dr["KaoHao"].ToString());
                     }
                 }
+                dr.Close();
 
                 foreach(var item in ClassDict)
                 {
@@ -301,11 +320,9 @@ namespace ShiShiBianPai
                         ClassDict[BanJi].Add(dr["KaoHao"].ToString());
                     }
                 }
+                dr.Close();
             }
            
-            //随机数类
-            Random rand = new Random();
-
             // Rebuilt before the room loop so a random index picks a class key, and kept in step
             // with ClassDict by removing the same key when a class runs out. Without that removal
             // rand.Next could pick a class whose list is gone.

@@ -319,8 +319,8 @@ namespace ShiShiBianPai
 
             int headTop = printTop + (int)(sizeTitle.Height + sizeHead.Height);
             int x = printWidth;
-            // With no header row, only the title height is taken off.
-            int paperPrintHeight = paperHeight - (int)(sizeTitle.Height );
+            // Labels start at headTop, so the title and the head line heights are both taken off.
+            int paperPrintHeight = paperHeight - (int)(sizeTitle.Height + sizeHead.Height);
 
             int height = 8;
             int headHeight = 0;
@@ -423,7 +423,7 @@ namespace ShiShiBianPai
 
             int headTop = printTop + (int)(sizeTitle.Height + sizeHead.Height);
             int x = printWidth;
-            int paperPrintHeight = paperHeight - (int)(sizeTitle.Height);
+            int paperPrintHeight = paperHeight - (int)(sizeTitle.Height + sizeHead.Height);
 
             int height = 8;
             int headHeight = 0;
@@ -604,6 +604,7 @@ namespace ShiShiBianPai
             // The sign always uses one column, whatever pageCols holds.
             gridTable.tableCount = 1;
             gridTable.rowSpace = 16;
+            font.Dispose();
             font = new Font(new FontFamily("黑体"), 30, FontStyle.Bold);
             // The title box is twice the 40 pt line height but is drawn in a 30 pt font. The font
             // is then switched back to 40 pt for the data lines.
@@ -1465,6 +1466,7 @@ namespace ShiShiBianPai
             public Font font;
             public Brush backBrush;
             public Brush brush;
+            private static readonly Font defaultFont = new Font(new FontFamily("微软雅黑"), 10);
 
             public Cell(System.Drawing.Rectangle rect, string text, Pen pen, Font font, Brush brush, Brush backBrush, string fieldName = "")
             {
@@ -1482,8 +1484,8 @@ namespace ShiShiBianPai
                 this.text = "";
                 this.fieldName = "";
                 this.pen = Pens.Black;
-                // The default font is made per Cell. Layouts overwrite it with their own fonts.
-                this.font = new Font(new FontFamily("微软雅黑"), 10);
+                // The default font is shared by every Cell. Layouts overwrite it with their own fonts.
+                this.font = defaultFont;
                 this.brush = Brushes.Black;
                 this.backBrush = Brushes.White;
             }

@@ -36,9 +36,9 @@ namespace System.Data.OleDb
         public int ExecuteNonQuery() { return command.ExecuteNonQuery(); }
 
         /// <summary>
-        /// Reads every row at once and lets the SQLite statement go, so that a reader left open
-        /// does not lock the file for the next update. The reader no longer needs the connection,
-        /// so CloseConnection closes it at once.
+        /// Reads every row at once and lets the SQLite statement go, so that the reader does not
+        /// lock the file for the next update. With CloseConnection, closing the reader closes the
+        /// connection, as with OLE DB.
         /// </summary>
         public OleDbDataReader ExecuteReader(CommandBehavior behavior)
         {
@@ -48,20 +48,24 @@ namespace System.Data.OleDb
                 table.Load(reader);
             }
             command.Dispose();
-            if ((behavior & CommandBehavior.CloseConnection) != 0) connection.sqlite.Close();
-            return new OleDbDataReader(table);
+            return new OleDbDataReader(table, (behavior & CommandBehavior.CloseConnection) != 0 ? connection : null);
         }
     }
 
-    public class OleDbDataReader
+    public class OleDbDataReader : IDisposable
     {
         private DataTable table;
         private int row = -1;
+        private OleDbConnection connection;
 
-        internal OleDbDataReader(DataTable table)
+        internal OleDbDataReader(DataTable table, OleDbConnection connection)
         {
             this.table = table;
+            this.connection = connection;
         }
+
+        public void Close() { if (connection != null) connection.sqlite.Close(); }
+        public void Dispose() { Close(); }
 
         public bool HasRows { get { return table.Rows.Count > 0; } }
         public bool Read() { return ++row < table.Rows.Count; }
